@@ -46,9 +46,10 @@ namespace UnityEngine
             return Engine.objects.FirstOrDefault(o => o.name == name);
         }
 
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) { return Attach((Component)Activator.CreateInstance(type)); }
+
+        Component Attach(Component c)
         {
-            var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
             return c;
@@ -67,12 +68,7 @@ namespace UnityEngine
         {
             var clone = new GameObject(name) { tag = tag };
             clone.transform.position = transform.position;
-            foreach (Component c in components.Where(c => !(c is Transform)))
-            {
-                var copy = c.Copy();
-                copy.gameObject = clone;
-                clone.components.Add(copy);
-            }
+            foreach (Component c in components.Where(c => !(c is Transform))) clone.Attach(c.Copy());
             foreach (Transform child in transform.children)
                 child.gameObject.Clone().transform.parent = clone.transform;
             return clone;
@@ -227,9 +223,12 @@ namespace UnityEngine
             if (Input.GetMouseButtonDown(0) && Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
                 foreach (var b in hit.transform.gameObject.components.OfType<MonoBehaviour>().ToList()) b.Call("OnMouseDown");
 
-            destroyed.ForEach(Remove);
-            destroyed.Clear();
-            invokes.RemoveAll(c => !objects.Contains(c.target.gameObject));
+            if (destroyed.Count > 0)
+            {
+                destroyed.ForEach(Remove);
+                destroyed.Clear();
+                invokes.RemoveAll(c => !objects.Contains(c.target.gameObject));
+            }
             Input.mouseDown = false;
             Input.scroll = 0;
             Input.keys.Clear();
