@@ -112,6 +112,8 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Call { target = this, method = methodName, due = Time.time + time, rate = repeatRate });
         }
 
+        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(c => c.target == this && c.method == methodName); }
+
         internal override Component Copy()
         {
             var copy = (MonoBehaviour)base.Copy();

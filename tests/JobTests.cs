@@ -142,6 +142,13 @@ public class JobTests
         Run(5);
         Assert.NotSame(rocket, gm.activeRocket);
         Assert.Equal(Vector3.zero, gm.activeRocket.transform.position);
+        // The first rocket took the only order: the new one passes 11 m while none is pending.
+        foreach (int part in new[] { 0, 0, 0, 0 }) Build(part);
+        Key(KeyCode.Space);
+        Run(3);
+        Assert.True(gm.activeRocket.transform.position.y > 11);
+        Assert.Equal(1, Count("end order check"));
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]

@@ -14,8 +14,8 @@ public class OrderHandler : MonoBehaviour
 
     public OrderTag activeOrder
     {
-        // Index 0 is the oldest order; throws if the list is empty.
-        get { return orders[0]; }
+        // Index 0 is the oldest order; null while no order is pending.
+        get { return orders.Count > 0 ? orders[0] : null; }
     }
     public OrderTag newestOrder
     {
@@ -50,6 +50,8 @@ public class OrderHandler : MonoBehaviour
 
     public void CheckOrder()
     {
+        if (activeOrder == null) // no order pending: nothing to check or clear
+            return;
         Debug.Log("OH. checking order..." + gm.activeRocket.GetComponentsInChildren<Cargo>().Length);
         foreach (Cargo c in gm.activeRocket.GetComponentsInChildren<Cargo>())
         {

@@ -55,6 +55,8 @@ public class Thruster : RocketPart
         constantForce.relativeForce = Vector3.zero;
         if (audio != null)
         {
+            // A start clip still playing must not hand over to the loop clip after shutdown.
+            CancelInvoke("LoopSound");
             audio.clip = rocketStop;
             audio.loop = false;
             audio.Play();
