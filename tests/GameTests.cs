@@ -7,12 +7,12 @@ using UnityEngine;
 using Xunit;
 
 // Each test starts the program as example/ does and plays it with input, frame by frame.
-public class JobTests
+public class GameTests
 {
     readonly StringWriter log = new StringWriter();
     GameManager gm;
 
-    public JobTests()
+    public GameTests()
     {
         // A fresh program: the scripts' static fields as at start.
         foreach (var field in typeof(Stats).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
